@@ -26,8 +26,8 @@ namespace Launcher
             // it as a difference.
             try
             {
-                fs1 = new FileStream(file1, FileMode.Open);
-                fs2 = new FileStream(file2, FileMode.Open);
+                fs1 = new FileStream(file1, FileMode.Open, FileAccess.Read);
+                fs2 = new FileStream(file2, FileMode.Open, FileAccess.Read);
             }
             catch (Exception ex)
             {

@@ -31,7 +31,7 @@ namespace Launcher
         {
             if (KeyExist(Registry.CurrentUser, SettingsKeyPath))
             {
-                Registry.CurrentUser.CreateSubKey(SettingsKeyPath);
+                Registry.CurrentUser.CreateSubKey(SettingsKeyPath).Close();
             }
 
             if (GetBinary(Registry.CurrentUser, SettingsKeyPath, CTRLBUF) == null)
@@ -51,37 +51,37 @@ namespace Launcher
                 SetBinary(Registry.CurrentUser, SettingsKeyPath, SOUNDCTRL, new byte[12]);
             }
 
-            if (Registry.CurrentUser.CreateSubKey(SettingsKeyPath).GetValue(ACCOUNT_CHECK) == null)
+            if (GetValue(Registry.CurrentUser, SettingsKeyPath, ACCOUNT_CHECK) == null)
             {
                 SetDWord(Registry.CurrentUser, SettingsKeyPath, ACCOUNT_CHECK, 0);
             }
 
-            if (Registry.CurrentUser.CreateSubKey(SettingsKeyPath).GetValue(FOCUS_SOUND) == null)
+            if (GetValue(Registry.CurrentUser, SettingsKeyPath, FOCUS_SOUND) == null)
             {
                 SetDWord(Registry.CurrentUser, SettingsKeyPath, FOCUS_SOUND, 0);
             }
 
-            if (Registry.CurrentUser.CreateSubKey(SettingsKeyPath).GetValue(HighResHUD) == null)
+            if (GetValue(Registry.CurrentUser, SettingsKeyPath, HighResHUD) == null)
             {
                 SetDWord(Registry.CurrentUser, SettingsKeyPath, HighResHUD, 0);
             }
 
-            if (Registry.CurrentUser.CreateSubKey(SettingsKeyPath).GetValue(Resolution) == null)
+            if (GetValue(Registry.CurrentUser, SettingsKeyPath, Resolution) == null)
             {
                 SetDWord(Registry.CurrentUser, SettingsKeyPath, Resolution, 0);
             }
 
-            if (Registry.CurrentUser.CreateSubKey(SettingsKeyPath).GetValue(WINDOW_MODE) == null)
+            if (GetValue(Registry.CurrentUser, SettingsKeyPath, WINDOW_MODE) == null)
             {
                 SetDWord(Registry.CurrentUser, SettingsKeyPath, WINDOW_MODE, 0);
             }
 
-            if (Registry.CurrentUser.CreateSubKey(SettingsKeyPath).GetValue(WORD_WRAP) == null)
+            if (GetValue(Registry.CurrentUser, SettingsKeyPath, WORD_WRAP) == null)
             {
                 SetDWord(Registry.CurrentUser, SettingsKeyPath, WORD_WRAP, 0);
             }
 
-            if (Registry.CurrentUser.CreateSubKey(SettingsKeyPath).GetValue(FONT_JPN) == null)
+            if (GetValue(Registry.CurrentUser, SettingsKeyPath, FONT_JPN) == null)
             {
                 SetString(Registry.CurrentUser, SettingsKeyPath, FONT_JPN, "Default");
             }
@@ -96,7 +96,10 @@ namespace Launcher
             bool result;
             try
             {
-                result = key.OpenSubKey(subkey) != null;
+                using (key = key.OpenSubKey(subkey))
+                {
+                    result = key != null;
+                }
             }
             catch
             {
@@ -133,11 +136,12 @@ namespace Launcher
             bool result;
             try
             {
-                key = key.CreateSubKey(subkey);
-
-                if (key.GetValue(name) != null)
+                using (key = key.CreateSubKey(subkey))
                 {
-                    key.DeleteValue(name);
+                    if (key.GetValue(name) != null)
+                    {
+                        key.DeleteValue(name);
+                    }
                 }
 
                 result = true;
@@ -149,14 +153,26 @@ namespace Launcher
             return result;
         }
 
+        /// <summary>
+        /// Returns the stored value of any kind, or null when it is absent.
+        /// </summary>
+        public object GetValue(RegistryKey key, string subkey, string name)
+        {
+            using (key = key.CreateSubKey(subkey))
+            {
+                return key.GetValue(name);
+            }
+        }
+
         public int GetDWord(RegistryKey key, string subkey, string name, int defaultValue)
         {
-            key = key.CreateSubKey(subkey);
-
-            if (key.GetValue(name) != null)
+            using (key = key.CreateSubKey(subkey))
             {
-                // The cast throws InvalidCastException if the stored value is not a DWORD.
-                return (int)key.GetValue(name);
+                if (key.GetValue(name) != null)
+                {
+                    // The cast throws InvalidCastException if the stored value is not a DWORD.
+                    return (int)key.GetValue(name);
+                }
             }
 
             return defaultValue;
@@ -164,20 +180,22 @@ namespace Launcher
 
         public void SetDWord(RegistryKey key, string subkey, string name, int value)
         {
-            key = key.CreateSubKey(subkey);
-
-            key.SetValue(name, value, RegistryValueKind.DWord);
+            using (key = key.CreateSubKey(subkey))
+            {
+                key.SetValue(name, value, RegistryValueKind.DWord);
+            }
         }
 
         public byte[] GetBinary(RegistryKey key, string subkey, string name)
         {
-            key = key.CreateSubKey(subkey);
-
-            if (key.GetValue(name) != null)
+            using (key = key.CreateSubKey(subkey))
             {
-                // Returns null when the value is absent. The cast throws if the stored value is
-                // not binary.
-                return (byte[])key.GetValue(name);
+                if (key.GetValue(name) != null)
+                {
+                    // Returns null when the value is absent. The cast throws if the stored value is
+                    // not binary.
+                    return (byte[])key.GetValue(name);
+                }
             }
 
             return null;
@@ -185,19 +203,21 @@ namespace Launcher
 
         public void SetBinary(RegistryKey key, string subkey, string name, byte[] value)
         {
-            key = key.CreateSubKey(subkey);
-
-            key.SetValue(name, value, RegistryValueKind.Binary);
+            using (key = key.CreateSubKey(subkey))
+            {
+                key.SetValue(name, value, RegistryValueKind.Binary);
+            }
         }
 
         public string GetString(RegistryKey key, string subkey, string name, string defaultValue)
         {
-            key = key.CreateSubKey(subkey);
-
-            if (key.GetValue(name) != null)
+            using (key = key.CreateSubKey(subkey))
             {
-                // The cast throws if the stored value is not a string kind.
-                return (string)key.GetValue(name);
+                if (key.GetValue(name) != null)
+                {
+                    // The cast throws if the stored value is not a string kind.
+                    return (string)key.GetValue(name);
+                }
             }
 
             return defaultValue;
@@ -205,9 +225,10 @@ namespace Launcher
 
         public void SetString(RegistryKey key, string subkey, string name, string value)
         {
-            key = key.CreateSubKey(subkey);
-
-            key.SetValue(name, value, RegistryValueKind.String);
+            using (key = key.CreateSubKey(subkey))
+            {
+                key.SetValue(name, value, RegistryValueKind.String);
+            }
         }
     }
 }

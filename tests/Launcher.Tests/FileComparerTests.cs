@@ -16,6 +16,13 @@ namespace Launcher.Tests
         public void SameBytesAreEqual()
         {
             Assert.True(FileComparer.CompareFiles(Write(1, 2, 3), Write(1, 2, 3)));
+
+            // A game file that only allows reading, here one open elsewhere for reading only.
+            string file = Write(1, 2, 3);
+            using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Assert.True(FileComparer.CompareFiles(Write(1, 2, 3), file));
+            }
         }
 
         [Fact]
